@@ -143,9 +143,8 @@ namespace UnityEngine
     public class AudioSource : Component
     {
         public int plays;
-        public bool isPlaying;
-        public void Play() { plays++; isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { plays++; }
+        public void Stop() { }
     }
 
     public class Animator : Component { public float speed = 1; }
@@ -204,8 +203,7 @@ namespace UnityEngine
 
     public struct Color32
     {
-        public byte r, g, b, a;
-        public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+        public Color32(byte r, byte g, byte b, byte a) { }
     }
 
     public class GUIStyle
