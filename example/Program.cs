@@ -93,7 +93,7 @@ public static class Scenes
     // Presses the button ButtonHorseCOLOUR as a UI button calls it; false when there is none.
     public static bool Press(Game game, string colour)
     {
-        var button = Colours.Contains(colour) ? typeof(Game).GetMethod("ButtonHorse" + colour) : null;
+        var button = typeof(Game).GetMethod("ButtonHorse" + colour);
         button?.Invoke(game, null);
         return button != null;
     }
