@@ -165,6 +165,7 @@ namespace UnityEngine
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+        public static Vector3 zero;
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
@@ -220,7 +221,7 @@ namespace UnityEngine
 
     public static class GUI
     {
-        public static Matrix4x4 matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(1, 1, 1));
+        public static Matrix4x4 matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(1, 1, 1));
         public static Color color = new Color(1, 1, 1), backgroundColor = color, contentColor = color;
         // What this frame drew, on the screen: the group's offset and the matrix applied.
         public static List<(Rect rect, Color color, GUIStyle style)> boxes = new List<(Rect, Color, GUIStyle)>();
