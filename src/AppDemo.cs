@@ -62,10 +62,10 @@ public class AppDemo : MonoBehaviour
 
     Vector3 Force()
     {
-        Vector3 UD_start = spawnPoint.transform.position;
-        Vector3 end = UD_start + new Vector3(0, 0.75f + 48 * UnityEngine.Random.value, -6 - 8 * UnityEngine.Random.value);
+        Vector3 start = spawnPoint.transform.position;
+        Vector3 end = start + new Vector3(0, 0.75f + 48 * UnityEngine.Random.value, -6 - 8 * UnityEngine.Random.value);
         // Lerp at t = 1 returns end itself, so this is end's direction scaled by -90 to -160.
-        return Vector3.Lerp(UD_start, end, 1).normalized * (-90 - UnityEngine.Random.value * 70);
+        return Vector3.Lerp(start, end, 1).normalized * (-90 - UnityEngine.Random.value * 70);
     }
 
     void UpdateRoll()
