@@ -7,7 +7,6 @@ public class MemoryScore
     /// Static, so every instance shares one balance. It is held in memory only.
     /// </summary>
     public static float coins = 0f;
-    private float tempCoins;
 
     void Start()
     {
@@ -15,8 +14,7 @@ public class MemoryScore
 
     public float getCoins()
     {
-        tempCoins = coins;
-        return tempCoins;
+        return coins;
     }
 
     public void setCoins(float coin)
