@@ -242,10 +242,10 @@ public class Game : MonoBehaviour
             // per marker.
             float size = ((native_height * 0.075f) - (2f * 3f) - 20f) / this.HorsesInfo.Length;
             float left = native_width * 0.005f;
-            float xMid = left * 2f;
+            float margins = left * 2f;
             // At 0% the marker sits at 2.4. At 100% it moves about 463 px further, so it stays
             // inside the box.
-            float x = left + ((native_width - xMid - size - (3f + 3f)) * (horseInfo.HorseScripts.TrackCompletionPercentage));
+            float x = left + ((native_width - margins - size - (3f + 3f)) * (horseInfo.HorseScripts.TrackCompletionPercentage));
             GUI.Box(new Rect(x, currentY, size, size), string.Empty, MinimapItem);
 
             currentY += (size + 4f);
