@@ -23,13 +23,14 @@ public class Dice
     public static void Roll(string spec, string dieType, Vector3 spawnPoint, Vector3 force)
     {
         string[] counts = spec.Split('d');
-        for (int i = 0; i < int.Parse(counts[0]); i++)
+        int count = int.Parse(counts[0]), sides = int.Parse(counts[1]);
+        for (int i = 0; i < count; i++)
         {
             GameObject dieObject = new GameObject(dieType);
             dieObject.transform.position = spawnPoint;
             Die die = dieObject.AddComponent<Die>();
             die.Type = dieType;
-            die.Sides = int.Parse(counts[1]);
+            die.Sides = sides;
             dice.Add(die);
         }
     }
